@@ -18,6 +18,7 @@ public static class Player
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         var truck = Object.FindObjectOfType<truckController>();
         var spot = GameObject.FindGameObjectWithTag("passpick");
+        int loads = Scenes.loads;
         switch (w.FirstOrDefault())
         {
             case "click":
@@ -67,8 +68,27 @@ public static class Player
                 truck.gameObject.SendMessage("OnTriggerExit", spot.GetComponent<Collider>());
                 Engine.Step(Frame);
                 break;
+            case "spray" when truck != null:
+                var nozzle = new[] { 1, 3, 6 }.Select(i => truck.patricleWater[i]).FirstOrDefault(g => g.activeInHierarchy);
+                if (nozzle == null)
+                    Console.WriteLine("no water is on");
+                else
+                    foreach (var fire in GameObject.FindGameObjectsWithTag("Fire").Concat(GameObject.FindGameObjectsWithTag("aaag")))
+                        fire.SendMessage("OnParticleCollision", nozzle);
+                Engine.Step(Frame);
+                break;
+            case "rescue":
+                var man = Object.FindObjectOfType<ManPick>();
+                var fighter = GameObject.FindGameObjectWithTag("Player");
+                if (man == null || fighter == null)
+                    Console.WriteLine("no firefighter out or nobody to rescue");
+                else
+                    man.gameObject.SendMessage("OnTriggerEnter", fighter.GetComponent<Collider>());
+                Engine.Step(Frame);
+                break;
             case "state":
                 break;
+            case "spray":
             case "drive":
             case "park":
             case "leave":
@@ -78,6 +98,9 @@ public static class Player
                 Console.WriteLine("unknown command: " + line);
                 break;
         }
+        // A scene just loaded is shown after its first frame.
+        if (Scenes.loads != loads)
+            Engine.Step(Frame);
     }
 
     /// <summary>
@@ -109,7 +132,8 @@ public static class Player
         if (level != null)
         {
             int fires = GameObject.FindGameObjectsWithTag("Fire").Length + GameObject.FindGameObjectsWithTag("aaag").Length;
-            s.AppendLine($"  water {level.petrolBar.value:0.00} (empty at 2.05), fires burning {fires}, truck at {level.fireTruck.transform.position}");
+            s.AppendLine($"  water {level.petrolBar.value:0.00} (empty at 2.05), fires burning {fires}, truck at {level.fireTruck.transform.position}" +
+                (Object.FindObjectOfType<ManPick>() != null ? ", a man waits" : ""));
         }
         var d = Utils.ins;
         s.AppendLine($"  save: coins {d.totalCoins}, levels unlocked {d.Total_Lvl_Unlocked}, level {d.Current_Lvl}, " +

@@ -1,4 +1,5 @@
-// The engine's part for the game's scenes: builds scene 0 (the menu) and 2 (a level) in code, as
+// The engine's part for the game's scenes: builds scene 0 (the menu), 2 (a level) and 3 (the
+// result screen) in code, as
 // the engine would load them, with the objects that each script's public fields name, wired to
 // those fields and named after them.
 using System.Collections.Generic;
@@ -14,11 +15,20 @@ public static class Scenes
     /// </summary>
     public static readonly List<GameObject> shown = new List<GameObject>();
     public static readonly List<Text> texts = new List<Text>();
+    public static int loads;
 
     public static void Register()
     {
         Engine.Register(0, Menu);
         Engine.Register(2, Level);
+        Engine.Register(3, Result);
+    }
+
+    static void Begin()
+    {
+        loads++;
+        shown.Clear();
+        texts.Clear();
     }
 
     static GameObject Make(string name, GameObject parent = null, bool active = true, string tag = "Untagged", float x = 0, float z = 0)
@@ -48,8 +58,7 @@ public static class Scenes
 
     static void Menu()
     {
-        shown.Clear();
-        texts.Clear();
+        Begin();
         Make("AdsManager").AddComponent<AdsManager>();
         var loader = Make("Loader").AddComponent<Loader>();
         loader.BannerId = "banner";
@@ -82,8 +91,7 @@ public static class Scenes
 
     static void Level()
     {
-        shown.Clear();
-        texts.Clear();
+        Begin();
         var manager = Make("manager");
         manager.AddComponent<AudioSource>();
         var mg = manager.AddComponent<manager>();
@@ -147,7 +155,7 @@ public static class Scenes
         var mapCamera = map.AddComponent<mapcam>();
         mapCamera.iscam = true;
         mapCamera.target = truck;
-        Make("mapArrow").AddComponent<mapcam>().target = truck;
+        Ui("mapArrow", true).AddComponent<mapcam>().target = truck;
     }
 
     /// <summary>
@@ -159,8 +167,23 @@ public static class Scenes
         var parking = Make("parking", root, z: 200);
         Make("spot", parking, tag: "passpick", z: 200).AddComponent<Collider>();
         Make("standhere", root, tag: "standhere", x: 5, z: 205);
-        Make("fire", root, tag: "Fire", x: 10, z: 215);
-        Make("fire", root, tag: "aaag", x: -10, z: 215);
+        Make("fire", root, tag: "Fire", x: 10, z: 215).AddComponent<Fire>();
+        Make("fire", root, tag: "aaag", x: -10, z: 215).AddComponent<Fire>();
+        if (level == 3)
+        {
+            var man = Make("man", root, z: 230);
+            man.AddComponent<Collider>();
+            man.AddComponent<ManPick>();
+        }
         return Engine.ToPrefab(root);
+    }
+
+    static void Result()
+    {
+        Begin();
+        var end = Make("EndScene").AddComponent<EndScene>();
+        end.wonPanel = Ui("wonPanel");
+        end.lostPanel = Ui("lostPanel");
+        end.scoreText = Label("scoreText", end.wonPanel);
     }
 }

@@ -305,6 +305,7 @@ public class manager : MonoBehaviour {
 			Utils.ins.thisisMiracle = true;
 		// Fifteen points per second remaining; for example, 100 s left gives 1500.
 		Utils.ins.time_Remaining = 15 * levelTime;
+		Utils.ins.totalCoins += Coins [Utils.ins.Current_Lvl - 1];
 		Utils.ins.isCurrLevelCleared = true;
 		// Scene 3 is the result screen, and isCurrLevelCleared tells it whether the level was won
 		// or lost.
@@ -335,12 +336,15 @@ public class manager : MonoBehaviour {
 
 	public void fillPetrol()
 	{
+		petrolBar.value = petrolBar.maxValue;
 	}
 	public void pauseMusic()
 	{
+		AudioListener.pause = true;
 	}
 	public void playMusic()
 	{
+		AudioListener.pause = false;
 	}
 
 	public void reload()
