@@ -68,10 +68,7 @@ namespace UnityEngine.SceneManagement
             timers.Clear();
             pendingLevel = null;
             PlayerPrefs.loadedFrom = null;
-            Time.timeScale = 1;
-            AudioListener.pause = false;
             Application.hasQuit = false;
-            Application.openedURL = null;
         }
 
         /// <summary>

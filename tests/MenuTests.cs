@@ -46,6 +46,8 @@ public class MenuTests
         Assert.True(menu.MainScreen.activeSelf);
         Player.Run("key escape");
         Assert.True(menu.QuitGameScr.activeSelf);
+        Player.Run("click Main_Menu.Rate_US");
+        Assert.StartsWith("market://details?id=", Application.openedURL);
 
         Utils.ins.totalGameCount = Utils.ins.totalGame_SpeedCounter = 4;
         Player.Run("click Main_Menu.QuitGame");
