@@ -134,6 +134,9 @@ public static class Player
             int fires = GameObject.FindGameObjectsWithTag("Fire").Length + GameObject.FindGameObjectsWithTag("aaag").Length;
             s.AppendLine($"  water {level.petrolBar.value:0.00} (empty at 2.05), fires burning {fires}, truck at {level.fireTruck.transform.position}" +
                 (Object.FindObjectOfType<ManPick>() != null ? ", a man waits" : ""));
+            var orbit = Object.FindObjectOfType<AnotherCamera>();
+            if (orbit != null)
+                s.AppendLine($"  the firefighter's camera: pitch {orbit.transform.eulerAngles.x:0}, yaw {orbit.transform.eulerAngles.y:0}");
         }
         var d = Utils.ins;
         s.AppendLine($"  save: coins {d.totalCoins}, levels unlocked {d.Total_Lvl_Unlocked}, level {d.Current_Lvl}, " +

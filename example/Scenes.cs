@@ -132,6 +132,7 @@ public static class Scenes
         tc.thrdPerson.AddComponent<thirdController>().JoyStick = tc.enableJoy;
         tc.thrdPersonCam = Ui("thrdPersonCam");
         tc.thrdPersonCam.AddComponent<AnotherCamera>().target = tc.thrdPerson.transform;
+        tc.thrdPersonCam.transform.eulerAngles = new Vector3(15, 30, 0);
         tc.thrdPerson_Controls = Uis("thrdPerson_Control", 3);
         tc.FirstPerson = Ui("FirstPerson");
         Make("view", tc.FirstPerson);

@@ -22,8 +22,10 @@ public class AnotherCamera : MonoBehaviour
     void Start()
     {
         Vector3 angles = transform.eulerAngles;
-
-
+        // The orbit starts from the camera's own yaw and pitch, with a pitch above 180 read as
+        // looking up.
+        x = angles.y;
+        y = angles.x > 180f ? angles.x - 360f : angles.x;
 
         // From level 12 onward the pitch range narrows to plus or minus 30 degrees.
         if (Utils.ins.Current_Lvl > 11)

@@ -38,6 +38,7 @@ public class ShareImage : MonoBehaviour {
 		promos.SetActive (false);
 
 		byte[] imageBytes = screenImage.EncodeToPNG (); 
+		Destroy (screenImage);
 		
 		// CreateDirectory does nothing if the folder exists. Every share overwrites the same file.
 		System.IO.Directory.CreateDirectory (Application.persistentDataPath + "/Renlano");

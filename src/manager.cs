@@ -116,9 +116,9 @@ public class manager : MonoBehaviour {
 
 			}
 			if (levelTime <= 0) {
-				// This runs every frame while the time stays at zero, so the coroutine is started
-				// again on each frame until the scene changes.
+				// The clock stops here, so the fail coroutine starts once and the time stays at zero.
 				StartCoroutine (lvlFail (0.8f));
+				startTimerGame = false;
 
 			}
 		}

@@ -358,6 +358,8 @@ public class truckController : MonoBehaviour {
 			patricleWater [9].SetActive (true);
 			patricleWater [7].GetComponent<SimpleSmoothMouseLook> ().enabled =true;
 			patricleWater [8].GetComponent<SimpleSmoothMouseLook> ().enabled =true;
+			manager.ins.startTimerWater = false;
+			putwater = false;
 			FirstPerson_controls [0].SetActive (true);
 			FirstPerson_controls [1].SetActive (false);
 			thrdPerson_Controls [0].SetActive (false);

@@ -77,7 +77,7 @@ public class TruckTests
     }
 
     [Fact]
-    public void First_person_replaces_the_firefighter_and_third_person_brings_him_back_with_the_water_off()
+    public void First_person_replaces_the_firefighter_or_the_ladder_and_third_person_brings_it_back_with_the_water_off()
     {
         Game.Level(1);
         Player.Run("park 3");
@@ -92,6 +92,17 @@ public class TruckTests
         Assert.True(truck.thrdPerson.activeSelf);
         Assert.False(truck.patricleWater[1].activeSelf);
         Assert.False(Game.Find<manager>().startTimerWater);
+
+        Game.Level(13);
+        Player.Run("park 3");
+        truck = Game.Find<truckController>();
+        Player.Run("click truckController.puttingWAter");
+        Player.Run("click truckController.showFirst");
+        Player.Run("click truckController.showThird");
+        Assert.True(truck.patricleWater[9].activeSelf);
+        Assert.False(Game.Find<manager>().startTimerWater);
+        Player.Run("click truckController.puttingWAter");
+        Assert.True(truck.patricleWater[1].activeSelf);
     }
 
     [Fact]
@@ -170,13 +181,14 @@ public class TruckTests
     }
 
     [Fact]
-    public void The_orbit_camera_turns_by_a_drag_within_its_pitch_limits_and_circles_its_target()
+    public void The_orbit_camera_turns_from_its_own_angles_by_a_drag_within_its_pitch_limits_and_circles_its_target()
     {
         Game.Level(1);
         Player.Run("park 3");
         var camera = Game.Find<AnotherCamera>().transform;
         Player.Run("drag 2 0");
-        Assert.Equal(10, camera.eulerAngles.y, 0.01f);
+        Assert.Equal(40, camera.eulerAngles.y, 0.01f);
+        Assert.Equal(15, camera.eulerAngles.x, 0.01f);
         Assert.Equal(new Vector3(10, 0, -10).magnitude, Vector3.Distance(camera.position, Game.Find<AnotherCamera>().target.position), 0.01f);
         Player.Run("drag 0 -100");
         Assert.Equal(80, camera.eulerAngles.x, 0.01f);
