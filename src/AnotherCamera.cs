@@ -27,6 +27,8 @@ public class AnotherCamera : MonoBehaviour
         x = angles.y;
         y = angles.x > 180f ? angles.x - 360f : angles.x;
 
+
+
         // From level 12 onward the pitch range narrows to plus or minus 30 degrees.
         if (Utils.ins.Current_Lvl > 11)
         {
