@@ -143,60 +143,60 @@ public class manager : MonoBehaviour {
 		// from starting twice. Level 3 also needs isMAnPicked and waits 4.9 s instead of 0.9 s.
 		if (Utils.ins.Current_Lvl == 1) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 		
 		}
 		else if (Utils.ins.Current_Lvl == 2) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 3) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded && isMAnPicked) {
-				StartCoroutine (lvlComp8 (4.9f));
+				StartCoroutine (lvlComp (4.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 4) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 5) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 6) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 		}
 		else if (Utils.ins.Current_Lvl == 7) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 		}
 		else if (Utils.ins.Current_Lvl == 8) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 		}
 		else if (Utils.ins.Current_Lvl == 9) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
@@ -204,41 +204,41 @@ public class manager : MonoBehaviour {
 
 		else if (Utils.ins.Current_Lvl == 10) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 		}
 		else if (Utils.ins.Current_Lvl == 11) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 12) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 13) {            
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 14) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 15) {
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
@@ -246,7 +246,7 @@ public class manager : MonoBehaviour {
 		else if (Utils.ins.Current_Lvl == 16) {
 
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
@@ -254,7 +254,7 @@ public class manager : MonoBehaviour {
 		else if (Utils.ins.Current_Lvl == 17) {
 
 			if (Utils.ins.fire_Count == totalFireCount && !lvlLoaded) {
-				StartCoroutine (lvlComp8 (0.9f));
+				StartCoroutine (lvlComp (0.9f));
 				lvlLoaded = true;
 			}
 
@@ -294,7 +294,7 @@ public class manager : MonoBehaviour {
 
 
 	//Level Completed 
-	IEnumerator lvlComp8(float t)
+	IEnumerator lvlComp(float t)
 	{
 		yield return new WaitForSeconds (t);
 		// More than 90 seconds left adds one to the speed counter, unless Ninja_AU is already set.
@@ -311,7 +311,7 @@ public class manager : MonoBehaviour {
 		// or lost.
 		Application.LoadLevel (3);
 	}
-	//End of lvlComp8
+	//End of lvlComp
 
 
 	//Level Failed 

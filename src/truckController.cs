@@ -223,7 +223,7 @@ public class truckController : MonoBehaviour {
 		// Level 12 is won through the ladder alone, 1.5 s after this call, without the fire count
 		// that manager checks.
 		if ( Utils.ins.Current_Lvl == 12 ) {
-			StartCoroutine (lvlComp8 (1.5f));		} 
+			StartCoroutine (lvlComp (1.5f));		} 
 		if ( Utils.ins.Current_Lvl > 12 && Utils.ins.Current_Lvl < 18 ) {
 			FirstPerson_controls [0].SetActive (true);
 			patricleWater [7].GetComponent<SimpleSmoothMouseLook> ().enabled = false;
@@ -282,14 +282,14 @@ public class truckController : MonoBehaviour {
 	}
 
 	//Level Completed 
-	IEnumerator lvlComp8(float t)
+	IEnumerator lvlComp(float t)
 	{
 		yield return new WaitForSeconds (t);
 
 		Utils.ins.isCurrLevelCleared = true;
 		Application.LoadLevel (3);
 	}
-	//End of lvlComp8
+	//End of lvlComp
 
 
 	//Level Failed 
