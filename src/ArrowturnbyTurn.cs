@@ -30,7 +30,7 @@ public class ArrowturnbyTurn : MonoBehaviour {
 	/// <summary>
 	/// Index of the current waypoint. It only grows and is shared by all the level arrays.
 	/// </summary>
-	int ii=0;
+	int waypointIndex=0;
 
 	public float carspeed;
 	float speed=15f;
@@ -56,213 +56,213 @@ public class ArrowturnbyTurn : MonoBehaviour {
 		// Current_Lvl selects the array, and values outside 1 to 17 leave target unchanged. The
 		// selected array needs at least one element.
 		if (Utils.ins.Current_Lvl == 1) {
-			currdistance = Vector3.Distance (Lvl1 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl1 [waypointIndex].transform.position, transform.position);
 
 			// A waypoint farther than reqdistance becomes the target. Once the object is within
 			// that range the index moves on, and the next waypoint is picked up on a later frame
 			// if it is far enough. At exactly equal distance nothing happens.
 			if (currdistance > reqdistance) {
-				target = Lvl1 [ii].gameObject;
+				target = Lvl1 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
 				// The index stops at the last element, so the route's final waypoint is never
 				// passed.
-				if (ii < Lvl1.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl1.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 
 		else if (Utils.ins.Current_Lvl == 2) {
-			currdistance = Vector3.Distance (Lvl2 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl2 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl2 [ii].gameObject;
+				target = Lvl2 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl2.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl2.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 3) {
-			currdistance = Vector3.Distance (Lvl3 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl3 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl3 [ii].gameObject;
+				target = Lvl3 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl3.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl3.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 
 		else if (Utils.ins.Current_Lvl == 4) {
-			currdistance = Vector3.Distance (Lvl4 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl4 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl4 [ii].gameObject;
+				target = Lvl4 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl4.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl4.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 5) {
-			currdistance = Vector3.Distance (Lvl5 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl5 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl5 [ii].gameObject;
+				target = Lvl5 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl5.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl5.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 6) {
-			currdistance = Vector3.Distance (Lvl6 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl6 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl6 [ii].gameObject;
+				target = Lvl6 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl6.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl6.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 7) {
-			currdistance = Vector3.Distance (Lvl7 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl7 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl7 [ii].gameObject;
+				target = Lvl7 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl7.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl7.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 8) {
-			currdistance = Vector3.Distance (Lvl8 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl8 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl8 [ii].gameObject;
+				target = Lvl8 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl8.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl8.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 9) {
-			currdistance = Vector3.Distance (Lvl9 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl9 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl9 [ii].gameObject;
+				target = Lvl9 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl9.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl9.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 10) {
-			currdistance = Vector3.Distance (Lvl10 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl10 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl10 [ii].gameObject;
+				target = Lvl10 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl10.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl10.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 11) {
-			currdistance = Vector3.Distance (Lvl11 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl11 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl11 [ii].gameObject;
+				target = Lvl11 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl11.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl11.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 
 		else if (Utils.ins.Current_Lvl == 12) {
-			currdistance = Vector3.Distance (Lvl12 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl12 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl12 [ii].gameObject;
+				target = Lvl12 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl12.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl12.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 13) {
-			currdistance = Vector3.Distance (Lvl13 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl13 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl13 [ii].gameObject;
+				target = Lvl13 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl13.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl13.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 14) {
-			currdistance = Vector3.Distance (Lvl14 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl14 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl14 [ii].gameObject;
+				target = Lvl14 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl14.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl14.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 15) {
-			currdistance = Vector3.Distance (Lvl15 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl15 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl15 [ii].gameObject;
+				target = Lvl15 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl15.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl15.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 16) {
-			currdistance = Vector3.Distance (Lvl16 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl16 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl16 [ii].gameObject;
+				target = Lvl16 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl16.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl16.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
 		}
 		else if (Utils.ins.Current_Lvl == 17) {
-			currdistance = Vector3.Distance (Lvl17 [ii].transform.position, transform.position);
+			currdistance = Vector3.Distance (Lvl17 [waypointIndex].transform.position, transform.position);
 
 			if (currdistance > reqdistance) {
-				target = Lvl17 [ii].gameObject;
+				target = Lvl17 [waypointIndex].gameObject;
 			} else if (currdistance < reqdistance) {
-				if (ii < Lvl17.Length - 1) {
-					ii++;
+				if (waypointIndex < Lvl17.Length - 1) {
+					waypointIndex++;
 				}
 			}
 
